@@ -84,7 +84,14 @@ namespace NMS_Mod_Loader
             // stored.
             if (File.Exists(exPath))
             {
-                loadMods(); //load mods into list from new folder
+                try
+                {
+                    loadMods(); //load mods into list from new folder
+                }
+                catch
+                {
+                    System.Windows.MessageBox.Show("Error!");
+                }
             }
         }
 
