@@ -139,6 +139,10 @@ namespace NMS_Mod_Loader
 
         private void rightButton_Click(object sender, RoutedEventArgs e) //move items from available to selected collection
         {
+            if (modList.SelectedItem == null)
+            {
+                return;
+            }
             string addedItem = modList.SelectedItem.ToString();
             // Only the file name moves between the lists. The full path is rebuilt from the
             // external folder when mods are loaded or saved.
@@ -148,6 +152,10 @@ namespace NMS_Mod_Loader
 
         private void leftButton_Click(object sender, RoutedEventArgs e) //move items from selected collection to available
         {
+            if (activeList.SelectedItem == null)
+            {
+                return;
+            }
             string removedItem = activeList.SelectedItem.ToString();
             modList.Items.Add(removedItem);
             activeList.Items.Remove(removedItem);
