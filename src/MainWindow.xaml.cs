@@ -262,7 +262,12 @@ namespace NMS_Mod_Loader
                     var dir = new DirectoryInfo(result);
                     FileInfo[] pakFiles = dir.GetFiles("*.pak");
 
-                    // The chosen folder's .pak names replace activeList. modList is left as it is.
+                    // The chosen folder's .pak names replace activeList. The mods it held go back
+                    // to modList.
+                    foreach (string item in activeList.Items)
+                    {
+                        modList.Items.Add(item);
+                    }
                     activeList.Items.Clear();
                     foreach(FileInfo pakFile in pakFiles)
                     {
