@@ -176,10 +176,9 @@ namespace NMS_Mod_Loader
                     file.Delete();
                 }
 
-                foreach (string item in activeList.Items)
+                foreach (string file in activeList.Items)
                 {
 
-                    string file = item.ToString();
                     string sourceFile = System.IO.Path.Combine(source, file);
                     string destinationFile = System.IO.Path.Combine(destination, file);
                     string src = sourceFile.Replace("\r\n", "");
@@ -223,9 +222,8 @@ namespace NMS_Mod_Loader
                 // concatenation below. An empty name makes the target the external folder itself.
                 string destination = System.IO.Path.Combine(source, collName.Text) + "\\";
                 Directory.CreateDirectory(destination);
-                foreach (string item in activeList.Items)
+                foreach (string file in activeList.Items)
                 {
-                    string file = item.ToString();
                     string sourceFile = System.IO.Path.Combine(source, file);
                     string destinationFile = destination + file;
                     string src = sourceFile.Replace("\r\n", "");
